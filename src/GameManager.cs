@@ -79,6 +79,7 @@ public class GameManager : MonoBehaviour {
 
     //кнопка перейти на YouTube
     public void ButtonYouTube(string link){
+		Application.OpenURL(link);
 	}
 
     //кнопка запуска игры
@@ -103,6 +104,7 @@ public class GameManager : MonoBehaviour {
 
     //кнопка перехода к другой игре
 	public void ButtonMoreGames (string bundleId){
+		Application.OpenURL("market://details?id=" + bundleId);
 	}
     #endregion
 

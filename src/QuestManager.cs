@@ -122,6 +122,8 @@ public class QuestManager : MonoBehaviour {
     }
 
 	private void ShowAds (string reason){
+        Analytics.instance.LogEvent("ShowAds", reason);
+        AdsManager.instance.ShowInterstitial();
     }
 		
 
