@@ -253,8 +253,7 @@ namespace UnityEngine {
 
         public static void Frame () {
             frame++;
-            foreach (MonoBehaviour b in Scripts(b => !b.awake)) { b.awake = true; Send(b, "Awake"); }
-            foreach (MonoBehaviour b in Scripts(b => !b.started)) { b.started = true; Send(b, "Start"); }
+            Wake();
             Triggers();
             foreach (MonoBehaviour b in Scripts(b => true)) Send(b, "Update");
             foreach (var r in routines.ToArray()) {
@@ -272,7 +271,13 @@ namespace UnityEngine {
             routines.RemoveAll(r => !r.owner);
             sceneName = scene.name;
             scene.build();
+            Wake();
+        }
+
+        // Awake for each script not yet awake, the whole scene's first, then Start before the first Update.
+        static void Wake () {
             foreach (MonoBehaviour b in Scripts(b => !b.awake)) { b.awake = true; Send(b, "Awake"); }
+            foreach (MonoBehaviour b in Scripts(b => !b.started)) { b.started = true; Send(b, "Start"); }
         }
 
         // Runs a coroutine up to its next yield and books when it goes on.
