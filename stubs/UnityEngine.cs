@@ -27,7 +27,7 @@ namespace UnityEngine {
 
         public static void DestroyImmediate (Object obj) => Destroy(obj);
 
-        public static void DontDestroyOnLoad (Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).kept = true;
+        public static void DontDestroyOnLoad (Object target) => ((GameObject)target).kept = true;
 
         public static T[] FindObjectsOfType<T> () where T : Object =>
             Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().Where(c => c).ToArray();
