@@ -180,8 +180,8 @@ namespace UnityEngine {
             Vector3 d = direction.normalized;
             foreach (Collider c in Object.FindObjectsOfType<Collider>()) {
                 Vector3 oc = c.transform.position - origin;
-                float along = Vector3.Dot(oc, d), r2 = c.radius * c.radius, off2 = Vector3.Dot(oc, oc) - along * along;
-                if (Vector3.Dot(oc, oc) <= r2 || along < 0 || off2 > r2) continue;
+                float along = Vector3.Dot(oc, d), r2 = c.radius * c.radius, dist2 = Vector3.Dot(oc, oc), off2 = dist2 - along * along;
+                if (dist2 <= r2 || along < 0 || off2 > r2) continue;
                 float at = along - (float)Math.Sqrt(r2 - off2);
                 if (at <= maxDistance && at < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = at };
             }
@@ -268,7 +268,6 @@ namespace UnityEngine {
             var scene = scenes[pendingScene];
             pendingScene = -1;
             foreach (GameObject o in objects.ToArray()) if (!o.kept) Object.Destroy(o);
-            routines.RemoveAll(r => !r.owner);
             sceneName = scene.name;
             scene.build();
             Wake();
