@@ -37,6 +37,8 @@ public class GameSceneManager : MonoBehaviour {
     private FastPanelManager _fastPanelManager;
     private SaveSystem _saveSystem;
     private AudioSource _audioSource;
+    private int _messagesShown;     //Number of messages shown, so only the latest one clears the text
+    private int _soundsPlayed;      //Number of sounds played, so only the latest one clears the clip
 
     /// <summary>
     /// Items counts every item picked up, including ones still held in the hands.
@@ -167,12 +169,13 @@ public class GameSceneManager : MonoBehaviour {
 		
 		Debug.Log (messageText);
 		textMessage.text = messageText;
+		int message = ++_messagesShown;
         StartCoroutine(PlaySound(clipMessage));
 
         yield return new WaitForSeconds (delay);
 
-		// A new message shown during the delay is wiped when the older coroutine ends.
-		textMessage.text = null;
+		// A new message shown during the delay stays until its own delay ends.
+		if (message == _messagesShown) textMessage.text = null;
 	}
 
     //Звуки
@@ -180,8 +183,9 @@ public class GameSceneManager : MonoBehaviour {
 		// Calls overlap on one AudioSource, so a new sound cuts off the previous one.
 		_audioSource.clip = clip;
 		_audioSource.Play();
+		int sound = ++_soundsPlayed;
 		yield return new WaitForSeconds (clip.length);
-		_audioSource.clip = null;
+		if (sound == _soundsPlayed) _audioSource.clip = null;
 	}
     #endregion
 

@@ -10,7 +10,7 @@ public class SaveSystem : MonoBehaviour {
 
 		if (PlayerPrefs.HasKey (name)){
 			int k = PlayerPrefs.GetInt (name);
-			PlayerPrefs.SetInt (name, k + 1);
+			PlayerPrefs.SetInt (name, k + quantity);
 		} else {
 			PlayerPrefs.SetInt (name, quantity);
 		}

@@ -69,6 +69,8 @@ public class GameTests {
         string printed = Do("walk Radio", "press Pick");
         Assert.Contains("Sound: Grab", printed);
         Assert.Equal(1, PlayerPrefs.GetInt("Radio"));
+        UnityEngine.Object.FindObjectOfType<SaveSystem>().AddToQuest("Radio", 2);
+        Assert.Equal(3, PlayerPrefs.GetInt("Radio"));
         string[] screen = Screen();
         Assert.Equal(new[] { "Slot1 sprite Radio", "Slot2 sprite Radio", "Slot3 sprite FreeHands" }, screen.Where(l => l.StartsWith("Slot")).Take(3));
         Assert.DoesNotContain("Radio", screen);
