@@ -70,7 +70,7 @@ public class QuestManager : MonoBehaviour {
 	}
 
 	public void ButtonHome (){
-        ShowAds("Scene3 - Back To Menu"); //2. Show Ads			
+        ShowAds("Scene3 - Back To Menu");
         SceneManager.LoadScene (0);
 	}
 
@@ -78,7 +78,7 @@ public class QuestManager : MonoBehaviour {
         Analytics.instance.LogEvent("LoadingShooter", "Start of process of loading");
         panelLoading.SetActive (true);
 		StartCoroutine (Loading ());
-        ShowAds ("3_Shooter"); //2. Show Ads	
+        ShowAds ("3_Shooter");
         // Food and water stock are saved before the async load, so the next scene reads the
         // current values.
         _questObjectsManager.SaveQuestObjects ();
@@ -113,7 +113,7 @@ public class QuestManager : MonoBehaviour {
 
 		if (_dayCount % 4 == 0) {
             Debug.Log ("Day " + _dayCount);
-            ShowAds ("Day " + _dayCount); //2. Show Ads
+            ShowAds ("Day " + _dayCount);
 		}			
 
 		_playersManager.NextDay ();
