@@ -12,10 +12,10 @@ public class FastPanelManager : MonoBehaviour {
 	[SerializeField] private Image[] _fastItem =new Image [4];
 
     //Добавление предмета в хотбар.
-	public void AddToPanel(Item item, int itemCount) {
-		// itemCount is the slot index and must be 0..3 for the default four slots; any other value
-		// throws IndexOutOfRangeException.
-		_fastItem[itemCount].sprite = item.image;
+	public void AddToPanel(Item item, int slot) {
+		// slot must be 0..3 for the default four slots; any other value throws
+		// IndexOutOfRangeException.
+		_fastItem[slot].sprite = item.image;
 	}
 
     //Очистка хотбара

@@ -78,15 +78,15 @@ public class GameCanvas : MonoBehaviour {
 	IEnumerator DisplayTimer (){
 
 		//Подготавливаем текст таймера
-		string timeLefts = timeLeft.ToString(CultureInfo.InvariantCulture);
+		string timeText = timeLeft.ToString(CultureInfo.InvariantCulture);
 		// Invariant culture guarantees a dot rather than a comma as the decimal separator, so this
 		// search works on every device locale.
-		int index = timeLefts.IndexOf(".");                
+		int index = timeText.IndexOf(".");                
 		if (index > 0){
-			timeLefts = timeLefts.Remove(index);
+			timeText = timeText.Remove(index);
 		}
 		
-		textTimer.text = timeLefts;		//Обавляем в текст подготовленные цифты
+		textTimer.text = timeText;		//Обавляем в текст подготовленные цифты
 
 		//Анимация скейла текста
 		textTake.gameObject.PunchScale (new Vector3 (0.3f, 0.3f, 0.3f), 1f, 0f);

@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 	}
 
     //кнопка запуска игры
-    public void ButtonStartLevel(int i){
+    public void ButtonStartLevel(int buildIndex){
 
 		screen1.SetActive(false);
 		screen2.SetActive (true);
@@ -98,8 +98,7 @@ public class GameManager : MonoBehaviour {
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("NewGame", 1);		//Определяем, новая ли игра
 		
-		// i is the build index of the scene to load.
-		SceneManager.LoadSceneAsync(i);
+		SceneManager.LoadSceneAsync(buildIndex);
     }
 
     //кнопка перехода к другой игре

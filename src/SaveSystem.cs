@@ -9,8 +9,8 @@ public class SaveSystem : MonoBehaviour {
 	public void AddToQuest (string name, int quantity){
 
 		if (PlayerPrefs.HasKey (name)){
-			int k = PlayerPrefs.GetInt (name);
-			PlayerPrefs.SetInt (name, k + quantity);
+			int count = PlayerPrefs.GetInt (name);
+			PlayerPrefs.SetInt (name, count + quantity);
 		} else {
 			PlayerPrefs.SetInt (name, quantity);
 		}

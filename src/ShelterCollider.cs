@@ -25,9 +25,9 @@ public class ShelterCollider : MonoBehaviour {
     }
 
     //Метод для отключения и включения кнопок при входе в радиус убежища
-    private void ShelterWorks (bool _bool){
-        _buttonPick.SetActive(_bool);
-        _buttonPutInShelter.SetActive(!_bool);
-        _buttonJumpInShelter.SetActive(!_bool);
+    private void ShelterWorks (bool outsideShelter){
+        _buttonPick.SetActive(outsideShelter);
+        _buttonPutInShelter.SetActive(!outsideShelter);
+        _buttonJumpInShelter.SetActive(!outsideShelter);
     }
 }
