@@ -28,11 +28,8 @@ public class PlayerStatus : MonoBehaviour, IPlayer {
 
 		_questManager = FindObjectOfType<QuestManager> ();
 
-		Button buttonFA = buttonAddFood.GetComponent<Button> ();
-		Button buttonWA = buttonAddWater.GetComponent<Button> ();
-		
-		buttonFA.onClick.AddListener(() => AddFood());
-		buttonWA.onClick.AddListener(() => AddWater());
+		buttonAddFood.onClick.AddListener(() => AddFood());
+		buttonAddWater.onClick.AddListener(() => AddWater());
 
         InitializeStatus();
         CheckStatus ();
